@@ -35,8 +35,7 @@ namespace updateCacheVersion
                     // Int32.MaxValue.
                     int version = Convert.ToInt32(m.Groups[2].Value);
                     version++;
-                    DateTime d = new DateTime();
-                    d = System.DateTime.Now;
+                    DateTime d = DateTime.Now;
                     String date = " (" + d.Year + "-" + d.Month + "-" +
                         d.Day + ")";
                     // The new line is only the marker, the raised number and the date, so text
